@@ -34,4 +34,6 @@ namespace FastReport.BG.Sunburst
       set { layoutBuilder = value; }
     }
   }
+
+  public delegate void SunburstGetLayoutBuilderEventHandler(object sender, SunburstGetLayoutBuilderEventArgs e);
 }

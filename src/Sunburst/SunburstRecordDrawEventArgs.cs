@@ -96,4 +96,6 @@ namespace FastReport.BG.Sunburst
             }
         }
     }
+
+    public delegate void SunburstRecordDrawEventHandler(object sender, SunburstRecordDrawEventArgs e);
 }

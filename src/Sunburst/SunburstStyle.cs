@@ -39,8 +39,8 @@ namespace FastReport.BG.Sunburst
         }
 
         /// <summary>
-        /// Color2 is the hatch foreground here: half-transparent black hatching over the fill marks
-        /// hover.
+        /// Color2 is the hatch background here: the fill colour's hatch lines over half-transparent
+        /// black mark hover.
         /// </summary>
         protected override Color DefaultColor2
         {
@@ -67,7 +67,7 @@ namespace FastReport.BG.Sunburst
         }
 
         /// <summary>
-        /// Selection draws a cross hatch with a transparent second colour.
+        /// Selection draws the fill colour as a cross hatch over a transparent background.
         /// </summary>
         protected override Color DefaultColor2
         {

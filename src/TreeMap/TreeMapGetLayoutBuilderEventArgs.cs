@@ -29,4 +29,6 @@ namespace FastReport.BG.TreeMap
       this.node = node;
     }
   }
+
+  public delegate void TreeMapGetLayoutBuilderEventHandler(object sender, TreeMapGetLayoutBuilderEventArgs e);
 }

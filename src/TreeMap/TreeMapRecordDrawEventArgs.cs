@@ -82,4 +82,6 @@ namespace FastReport.BG.TreeMap
 
     #endregion Public Methods
   }
+
+  public delegate void TreeMapRecordDrawEventHandler(object sender, TreeMapRecordDrawEventArgs e);
 }
