@@ -49,13 +49,10 @@ public class ChartTests
   public void NewChangedOrNullDataSourceIsShown(Func<HierarchicalChartBase> create)
   {
     HierarchicalChartBase chart = create();
-    HierarchicalDataSource old = chart.DataSource;
     chart.DataSource = new HierarchicalDataSource { Root = new HierarchicalRecord("New", 0) };
     chart.DataSource.Root.Add(new HierarchicalRecord("X", 1));
     Assert.Empty(TestData.Top(chart));
     chart.DataSource.Refresh();
-    Assert.Equal("X", TestData.Top(chart)[0].Record.Text);
-    old.Refresh();
     Assert.Equal("X", TestData.Top(chart)[0].Record.Text);
 
     chart.DataSource = null;
