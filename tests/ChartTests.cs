@@ -29,6 +29,29 @@ public class ChartTests
 
   [Theory]
   [MemberData(nameof(Charts))]
+  public void DrawRecordHandlerDrawsEveryRecordInsteadOfTheDefault(Func<HierarchicalChartBase> create)
+  {
+    HierarchicalChartBase chart = create();
+    int count = 0;
+    if (chart is TreeMap treeMap)
+      treeMap.DrawRecord += (sender, e) => count++;
+    else
+      ((Sunburst)chart).DrawRecord += (sender, e) => count++;
+    using (Bitmap bitmap = new Bitmap(600, 400))
+    {
+      using (Graphics g = Graphics.FromImage(bitmap))
+      {
+        g.Clear(Color.White);
+        chart.Draw(g);
+      }
+      // The tree map's root draws only its children; the sunburst's is the centre disc.
+      Assert.Equal(chart is TreeMap ? 10 : 11, count);
+      Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(300, 200).ToArgb());
+    }
+  }
+
+  [Theory]
+  [MemberData(nameof(Charts))]
   public void InitBatchRebuildsOnce(Func<HierarchicalChartBase> create)
   {
     HierarchicalChartBase chart = create();

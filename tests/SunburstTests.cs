@@ -71,24 +71,6 @@ public class SunburstTests
   }
 
   [Fact]
-  public void DrawRecordHandlerDrawsEveryRecordInsteadOfTheDefault()
-  {
-    Sunburst sunburst = TestData.Chart<Sunburst>();
-    int count = 0;
-    sunburst.DrawRecord += (sender, e) => count++;
-    using (Bitmap bitmap = new Bitmap(600, 400))
-    {
-      using (Graphics g = Graphics.FromImage(bitmap))
-      {
-        g.Clear(Color.White);
-        sunburst.Draw(g);
-      }
-      Assert.Equal(11, count);
-      Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(300, 200).ToArgb());
-    }
-  }
-
-  [Fact]
   public void DoubleClickOnASectorMakesItTheCentreAndOnTheCentreGoesUp()
   {
     Sunburst sunburst = TestData.Chart<Sunburst>();

@@ -100,24 +100,6 @@ public class TreeMapTests
   }
 
   [Fact]
-  public void DrawRecordHandlerDrawsEveryRecordInsteadOfTheDefault()
-  {
-    TreeMap treeMap = TestData.Chart<TreeMap>();
-    int count = 0;
-    treeMap.DrawRecord += (sender, e) => count++;
-    using (Bitmap bitmap = new Bitmap(600, 400))
-    {
-      using (Graphics g = Graphics.FromImage(bitmap))
-      {
-        g.Clear(Color.White);
-        treeMap.Draw(g);
-      }
-      Assert.Equal(10, count);
-      Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(300, 200).ToArgb());
-    }
-  }
-
-  [Fact]
   public void DoubleClickDrillsDownAndBackUp()
   {
     TreeMap treeMap = TestData.Chart<TreeMap>();

@@ -10,7 +10,7 @@ namespace FastReport.BG.Forms
   {
     public ChartEditorForm(Control chart)
     {
-      Text = chart.Name;
+      Text = chart.GetType().Name;
       Size = new Size(400, 500);
       StartPosition = FormStartPosition.CenterParent;
       ShowInTaskbar = false;
