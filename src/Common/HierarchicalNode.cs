@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using FastReport.BG.Data;
 using FastReport.BG.Styling;
@@ -47,8 +48,7 @@ namespace FastReport.BG.Common
       int depth = 0;
       if (children != null)
         foreach (HierarchicalNode child in children)
-          if (child.GetDepth() > depth)
-            depth = child.GetDepth();
+          depth = Math.Max(depth, child.GetDepth());
       return depth + 1;
     }
 
