@@ -24,8 +24,11 @@ namespace FastReport.BG.Utils
       string[] parts = key.Split(',');
       XmlItem root = resources.Root;
       for (int i = 0; i < root.Count && parts.Length == 2; i++)
-        if (root[i].Name == parts[0] && root[i].GetProp(parts[1]) != "")
-          return root[i].GetProp(parts[1]);
+      {
+        string value = root[i].Name == parts[0] ? root[i].GetProp(parts[1]) : "";
+        if (value != "")
+          return value;
+      }
       return key;
     }
   }
