@@ -100,6 +100,13 @@ public class ChartTests
     styles[0].TextColor = Color.Yellow;
     Assert.Equal(Color.Gold, a.Style.FillColor);
     Assert.Equal(Color.Yellow, a.Style.TextColor);
+
+    // Nodes dropped by a reload no longer follow the palette: only the 10 below the root do.
+    chart.DataSource.Refresh();
+    int colours = 0;
+    chart.GetNodeColor += (sender, e) => colours++;
+    chart.Palette.Colors = new[] { Color.Red };
+    Assert.Equal(10, colours);
   }
 
   [Fact]

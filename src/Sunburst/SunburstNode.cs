@@ -18,8 +18,8 @@ namespace FastReport.BG.Sunburst
         public SunburstNode(SunburstNode parent, HierarchicalRecord record, Sunburst sunburst) : base(parent, record)
         {
             this.sunburst = sunburst;
-            // Every node subscribes to the chart's style and palette events and never
-            // unsubscribes, so discarded nodes stay reachable from those events.
+            // Every node subscribes to the chart's style and palette events; Detach unsubscribes
+            // the nodes that a rebuild discards.
             this.sunburst.Styles.Changed += new EventHandler(Styles_Changed);
             this.sunburst.Palette.Changed += new EventHandler(Palette_Changed);
             // The style is computed before children are created, so a parent's colour is ready
@@ -46,6 +46,19 @@ namespace FastReport.BG.Sunburst
         void Styles_Changed(object sender, EventArgs e)
         {
             UpdateStyle();
+        }
+
+        /// <summary>
+        /// Unsubscribes this node and its descendants from the chart's events once a rebuild
+        /// discards them.
+        /// </summary>
+        internal void Detach()
+        {
+            sunburst.Styles.Changed -= Styles_Changed;
+            sunburst.Palette.Changed -= Palette_Changed;
+            if (children != null)
+                foreach (SunburstNode child in children)
+                    child.Detach();
         }
 
 

@@ -30,6 +30,8 @@ namespace FastReport.BG.Sunburst
         {
             // The list is cleared first so the children are replaced rather than appended. With no
             // record or no children, the root is left empty.
+            foreach (SunburstNode node in children)
+                node.Detach();
             children.Clear();
             if ((Record == null) || (Record.Children == null)) return;
 

@@ -72,6 +72,19 @@ namespace FastReport.BG.TreeMap
       UpdateStyle();
     }
 
+    /// <summary>
+    /// Unsubscribes this node and its descendants from the chart's events once a rebuild discards
+    /// them.
+    /// </summary>
+    internal void Detach()
+    {
+      treeMap.Styles.Changed -= Styles_Changed;
+      treeMap.Palette.Changed -= Palette_Changed;
+      if (children != null)
+        foreach (TreeMapNode child in children)
+          child.Detach();
+    }
+
     #region Public Methods
 
     public override void Draw(Graphics g)
@@ -153,7 +166,7 @@ namespace FastReport.BG.TreeMap
     {
       if (!Visible) return null;
 
-      if (children != null && Children.GetNodeAt(pt) is HierarchicalNode node)
+      if (!hideChildren && children != null && Children.GetNodeAt(pt) is HierarchicalNode node)
         return node;
 
       return this;

@@ -25,6 +25,8 @@ namespace FastReport.BG.TreeMap
     {
       // Only direct children are created here; a root record without children leaves the map
       // empty.
+      foreach (TreeMapNode node in children)
+        node.Detach();
       children.Clear();
 
       if (this.Record.Children == null)

@@ -99,9 +99,8 @@ namespace FastReport.BG.Utils
     public void Save(String fileName)
     {
       // FileMode.Create overwrites an existing file, so its previous content is lost.
-      FileStream stream = new FileStream(fileName, FileMode.Create);
-      Save(stream);
-      stream.Close();
+      using (FileStream stream = new FileStream(fileName, FileMode.Create))
+        Save(stream);
     }
 
     /// <summary>
@@ -112,9 +111,8 @@ namespace FastReport.BG.Utils
     public void Load(String fileName, bool detectEncoding = false)
     {
       // FileShare.Read lets other readers open the file while it is loading.
-      FileStream stream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
-      Load(stream, detectEncoding);
-      stream.Close();
+      using (FileStream stream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read))
+        Load(stream, detectEncoding);
     }
 
     public void Dispose()
