@@ -13,7 +13,7 @@ namespace FastReport.BG.TreeMap
     private static readonly Int32 paddingX = 2;
     private static readonly Int32 paddingY = 1;
     internal static readonly Int32 bodySpacing = 2;
-    internal static readonly Int32 textSpaing = 2;
+    internal static readonly Int32 textSpacing = 2;
     private static readonly Int32 minThreshold = 8;
     private Rectangle rect;
     private Boolean hideChildren;
@@ -37,8 +37,8 @@ namespace FastReport.BG.TreeMap
         result.Inflate(-bodySpacing - paddingX, -bodySpacing - paddingY);
 
         Size textSize = TextSize;
-        result.Y = result.Y + textSize.Height + textSpaing;
-        result.Height = result.Height - textSize.Height - textSpaing;
+        result.Y = result.Y + textSize.Height + textSpacing;
+        result.Height = result.Height - textSize.Height - textSpacing;
 
         return result;
       }
@@ -176,15 +176,15 @@ namespace FastReport.BG.TreeMap
     {
       rect = r;
 
-      Rectangle rect2 = ClientRectangle;
+      Rectangle clientRect = ClientRectangle;
       // Children are hidden when the client area is under 8 px in either direction. In that case
       // no layout is built for them.
-      hideChildren = rect2.Height < minThreshold || rect2.Width < minThreshold;
+      hideChildren = clientRect.Height < minThreshold || clientRect.Width < minThreshold;
 
       if (hideChildren || children == null)
         return;
 
-      TreeMapLayoutBuilderBase layout = treeMap.NewLayoutBuilder(rect2, this);
+      TreeMapLayoutBuilderBase layout = treeMap.NewLayoutBuilder(clientRect, this);
       layout.BuildLayout();
     }
 
