@@ -35,7 +35,7 @@ namespace FastReport.BG.TreeMap
       foreach (HierarchicalRecord record in this.Record.Children)
       {
         TreeMapNode node = new TreeMapNode(this, record, treeMap);
-        (children as TreeMapNodes).Add(node);
+        children.Add(node);
       }
     }
 
@@ -45,11 +45,11 @@ namespace FastReport.BG.TreeMap
       return treeMap.Palette[index];
     }
 
-    public override void Draw(System.Drawing.Graphics g)
+    public override void Draw(Graphics g)
     {
       foreach (HierarchicalNode node in children)
       {
-        ((TreeMapNode)node).Draw(g);
+        node.Draw(g);
       }
     }
 

@@ -25,7 +25,6 @@ namespace FastReport.BG.Utils
       if (item.IsNullOrEmptyProps())  return;
 
       var str = new StringBuilder();
-      var i = 0;
       foreach (var p in item.Properties)
       {
         if (String.IsNullOrEmpty(p.Key) || p.Key.Trim().Length == 0) continue;
@@ -53,7 +52,6 @@ namespace FastReport.BG.Utils
         {
           str.Append("null");
         }
-        i++;
       }
 
       Write(str.ToString());
