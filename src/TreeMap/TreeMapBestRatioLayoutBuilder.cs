@@ -114,17 +114,17 @@ namespace FastReport.BG.TreeMap
         return true;
       }
 
-      // newWidth is equal to (edge * edge) / (next.Record.Value * ratio);
-      // as (edge * edge) is an excess variable and parts could be pruned out
+      // An item's other side is its area / edge, so its aspect ratio is (edge * edge) / area,
+      // taken as min(a/b, b/a).
 
-      double ae = edge * edge;
-      double ae2 = next.Record.Value * ratio;
+      double edgeSquare = edge * edge;
+      double nextArea = next.Record.Value * ratio;
 
-      double newWorst = Math.Min(ae / ae2, ae2 / ae);
+      double newWorst = Math.Min(edgeSquare / nextArea, nextArea / edgeSquare);
 
-      double maxNodes = nodes.Max() * ratio;
+      double maxArea = nodes.Max() * ratio;
 
-      double maxWorst = Math.Min(ae / maxNodes, maxNodes / ae);
+      double maxWorst = Math.Min(edgeSquare / maxArea, maxArea / edgeSquare);
 
       // The node is accepted when the summed change of the newest and largest item ratios is
       // positive.
