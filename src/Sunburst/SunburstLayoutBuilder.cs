@@ -2,16 +2,10 @@ namespace FastReport.BG.Sunburst
 {
     public class SunburstLayoutBuilder : SunburstLayoutBuilderBase
     {
-        /// <summary>
-        /// This is set from the root's child count but is not read during layout.
-        /// </summary>
-        int count;
         float curAngle;   // Current start angle
-        int allocations;  // Number of angle allocations
         
         public SunburstLayoutBuilder(SunburstGeometry geometry, SunburstNode root) : base(geometry, root)
         {
-            count = root.Children.Count;
         }
 
         /// <summary>
@@ -26,7 +20,6 @@ namespace FastReport.BG.Sunburst
             float sweep = (float)(node.Record.Value * ratio);
             node.Build(new SunburstGeometry(geometry, geometry.Level, start, sweep));
             curAngle += sweep;
-            allocations++;
         }
 
         public override void BuildLayout()
@@ -34,7 +27,6 @@ namespace FastReport.BG.Sunburst
             // Sort nodes
             root.Children.Sort();
 
-            allocations = 0;
             // The cursor is reset on every call, so repeated builds start again from the parent's
             // start angle.
             curAngle = geometry.StartAngle;
